@@ -1,0 +1,6 @@
+public enum EGameRootCfgType
+{
+    None,
+    Game,
+    Editor,
+};

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate GameSystem[] InitialSysDelegate(Transform rootObj);

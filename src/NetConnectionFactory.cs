@@ -1,0 +1,7 @@
+public class NetConnectionFactory : Singleton<NetConnectionFactory>
+{
+    public NetConnectionBase CreateConnection()
+    {
+        return new NetConnectionCSharp();
+    }
+}
