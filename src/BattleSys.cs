@@ -3,12 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using GameRun.Model;
-using GameRun.View;
-using DG.Tweening;
-using DaldanexCrazy;
-using GameHint;
-using GameHint.Bubble;
 
 /// <summary>
 /// 战斗系统.

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using DaldanexDataLoader;
-using DaldanexData;
 using UnityEngine.SceneManagement;
 
 /// <summary>

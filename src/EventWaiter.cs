@@ -1,4 +1,3 @@
-using Daldanex.Utils;
 
 /// <summary>  EventWaiter  </summary>
 /// <remarks>

@@ -1,12 +1,4 @@
 using UnityEngine;
-//时间类型，有暂停了游戏逻辑就不会运行该类型的时间
-public enum EPauseType
-{
-    Normal,
-    ShowSkillName,
-    MAX
-};
-
 //游戏里使用的几种时间
 public enum ETimerType
 {
@@ -23,85 +15,6 @@ public enum ETimeDriveType
     Frame60 = 1,
     Frame30 = 2
 };
-
-//每个时间类型都维护的时间信息
-public class TimerUpdateData
-{
-  /// <summary>
-  /// Per-timer snapshot: one free-running time track plus 60 fps and 30 fps frame tracks, all
-  /// advanced together by FrameTimeData.UpdateTimerData.
-  /// </summary>
-  public TimeInfo mTimeData = new TimeInfo(0.0f);
-  public FrameUpdateData m60FrameData = new FrameUpdateData();
-  public FrameUpdateData m30FrameData = new FrameUpdateData();
-
-  public void CloneOffset(TimerUpdateData clone, int offsetFrame, float offsetTime)
-  {
-    mTimeData.CloneOffset(clone.mTimeData, offsetTime);
-    // The 30 fps track moves half as many frames as the 60 fps one; e.g. offsetFrame 7 gives 3.
-    // Both branches of the conditional yield 0, so the odd leftover frame adds no time.
-    m30FrameData.CloneOffset(clone.m30FrameData, offsetFrame / 2, offsetFrame % 2 == 0 ? 0.0f : 0.0f);
-    m60FrameData.CloneOffset(clone.m60FrameData, offsetFrame, 0.0f);
-  }
-  public float GetDeltaTime(ETimeDriveType driveType)
-  {
-    if (driveType == ETimeDriveType.Frame60)
-    {
-      // Converts frames advanced into seconds, scaled by speed over 60. With interval 1 and speed
-      // 60, two frames give 2*1*1*60/60 = 2 before the callee's own units are applied.
-      return m60FrameData.m_deltaFrame * m60FrameData.m_curFrameInfo.m_frameInterval * 1.0f * m60FrameData.m_curFrameInfo.m_frameSpeed / 60.0f;
-    }
-    else if (driveType == ETimeDriveType.Frame30)
-    {
-      // A 30 fps frame is worth two 60 fps frames, hence the factor 2.0; one frame at speed 60
-      // gives 1*1*2*60/60 = 2.
-      return m30FrameData.m_deltaFrame * m30FrameData.m_curFrameInfo.m_frameInterval * 2.0f * m30FrameData.m_curFrameInfo.m_frameSpeed / 60.0f;
-    }
-    else
-    {
-      return mTimeData.m_deltaTime;
-    }
-  }
-  public float GetCurTime(ETimeDriveType driveType)
-  {
-    if (driveType == ETimeDriveType.Frame60)
-    {
-      return m60FrameData.m_curFrameInfo.m_curTime;
-    }
-    else if (driveType == ETimeDriveType.Frame30)
-    {
-      return m30FrameData.m_curFrameInfo.m_curTime;
-    }
-    else
-    {
-      return mTimeData.m_curTime;
-    }
-  }
-  public int GetCurFrame(ETimeDriveType driveType)
-  {
-    if (driveType == ETimeDriveType.Frame60)
-    {
-      return m60FrameData.m_curFrameInfo.m_curFrame;
-    }
-    else if (driveType == ETimeDriveType.Frame30)
-    {
-      return m30FrameData.m_curFrameInfo.m_curFrame;
-    }
-    else
-    {
-      return mTimeData.m_curFrame;
-    }
-  }
-  /// <summary>
-  /// Sets all three tracks to the same time so every drive type reads the same clock.
-  /// </summary>
-  public void SetCurTime(float time)
-  {
-    m60FrameData.m_curFrameInfo.Reset(time);
-    m30FrameData.m_curFrameInfo.Reset(time);
-    mTimeData.Reset(time);
-  }
-}
 
 // 游戏时间管理类
 public class FrameTimeData

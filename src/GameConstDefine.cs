@@ -27,6 +27,9 @@ public enum ENetStateType
 /// </summary>
 public enum ENetConnectType : int
 {
+    // 无效类型
+    ConnectTypeNone = -1,
+
     // 起始类型
     ConnectTypeStart = 0,
 

@@ -4,6 +4,11 @@
 /// </summary>
 public class GameEvent : IEvent
 {
+    // The network raises these under the keys the Net screen listens to.
+    public const int BeginReConnect = EventValue.eReconnectNetDisconnected;
+    public const int ReConnectCheckServerVersion = EventValue.eReconnectNetConnecting;
+    public const int ReconnectComplete = EventValue.eReconnectNetConnected;
+
     private int m_key;
     private object m_param1;
     private object m_param2;

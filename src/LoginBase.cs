@@ -17,14 +17,14 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
     /// </summary>
     public LoginBase()
     {
-        GameSystem.EventMgr.AddListener((uint)CSProtoExtension.GetProtocolID(typeof(CSResBindAccount)), new GameEventHandle(this.AccountBinded));
-        GameSystem.EventMgr.AddListener((uint)CSProtoExtension.GetProtocolID(typeof(CSResAccountLogin)), new GameEventHandle(this.GameEntered));
+        GameSystem.EventMgr.AddListener(CSProtoExtension.GetProtocolID(typeof(CSResBindAccount)), new GameEventHandle(this.AccountBinded));
+        GameSystem.EventMgr.AddListener(CSProtoExtension.GetProtocolID(typeof(CSResAccountLogin)), new GameEventHandle(this.GameEntered));
     }
 
     ~LoginBase()
     {
-        GameSystem.EventMgr.DetachListener((uint)CSProtoExtension.GetProtocolID(typeof(CSResBindAccount)), new GameEventHandle(this.AccountBinded));
-        GameSystem.EventMgr.DetachListener((uint)CSProtoExtension.GetProtocolID(typeof(CSResAccountLogin)), new GameEventHandle(this.GameEntered));
+        GameSystem.EventMgr.DetachListener(CSProtoExtension.GetProtocolID(typeof(CSResBindAccount)), new GameEventHandle(this.AccountBinded));
+        GameSystem.EventMgr.DetachListener(CSProtoExtension.GetProtocolID(typeof(CSResAccountLogin)), new GameEventHandle(this.GameEntered));
     }
 
     public void RegisterSuccess(RegisterParams param)
@@ -34,11 +34,11 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
 
         Debugger.Log("注册成功 name={0}", name);
 
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_REGISTER_SUCCESS));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_REGISTER_SUCCESS));
         // Passes the new credentials on, then asks for login right away so registering also signs
         // in.
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_LAST_LOGIN_INFO, name, pwd));
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_REQ_LOGIN));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_LAST_LOGIN_INFO, name, pwd));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_REQ_LOGIN));
     }
     public void RegisterFailed(string msg)
     {
@@ -55,14 +55,14 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
         //-sdk返回细节
         m_loginParam = param;
 
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_LOGIN_SUCCESS));
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SKIP_SERVERLIST));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_LOGIN_SUCCESS));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SKIP_SERVERLIST));
 
         //-显示功能性按钮
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.LOG_ENABLEEYEAHBTN));
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.LOG_SETTING_BIND_SUCCESS));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.LOG_ENABLEEYEAHBTN));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.LOG_SETTING_BIND_SUCCESS));
 
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_WELCOME, param.SDKUserName));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_WELCOME, param.SDKUserName));
     }
 
     public void LoginFailed(string msg)
@@ -82,12 +82,12 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
         m_gameServer = null;
 
         //-切换帐号
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_LAST_LOGIN_INFO, newAccount.UserName, newAccount.Password));
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_WELCOME, newAccount.UserName));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_LAST_LOGIN_INFO, newAccount.UserName, newAccount.Password));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_WELCOME, newAccount.UserName));
 
         //-显示登录首页
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.UI_EYEAHUI));
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.UI_SDK_NOUI));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.UI_EYEAHUI));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.UI_SDK_NOUI));
     }
 
     public void SwitchLoginSuccess()
@@ -108,10 +108,10 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
     public void AutoLogin(AccountInfo account)
     {
         //-上一次登录帐号
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_LAST_LOGIN_INFO, account.UserName, account.Password));
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_WELCOME, account.UserName));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_LAST_LOGIN_INFO, account.UserName, account.Password));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_WELCOME, account.UserName));
         //-上一次登录服务器
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SKIP_STARTGAME, Singleton<GameLogin>.Instance.GetServerWithId(account.GameServer)));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SKIP_STARTGAME, Singleton<GameLogin>.Instance.GetServerWithId(account.GameServer)));
     }
 
     public void ServerConfigSuccess(GameZone zone, GameServer server)
@@ -120,8 +120,8 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
         m_gameServer = server;
 
         // UIServerList 显示服务器信息 [可配置H5页面]
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SKIP_STARTGAME, server));
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_SERVER_SUCCESS));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SKIP_STARTGAME, server));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_SERVER_SUCCESS));
 
     }
     public void ServerConfigFailed()
@@ -147,19 +147,19 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
     //-SDKNoUI 启动Login (登录通知界面)
     public void LoginNoticeUI()
     {
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_DALDANEX_NOTICE));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_DALDANEX_NOTICE));
     }
 
     //-SDKDaldanexUI
     public void DaldanexLoginUI()
     {
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.UI_EYEAHUI));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.UI_EYEAHUI));
     }
 
     //-SDKNoUI
     public void NoUISDKLoginUI()
     {
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.UI_SDK_NOUI));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.UI_SDK_NOUI));
     }
     #endregion
 
@@ -171,12 +171,12 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
         m_guestLoginParam = param;
 
         //显示设置界面用户绑定账号功能
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.LOG_SETTING_BIND_USER));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.LOG_SETTING_BIND_USER));
     }
     //绑定
     public void BindSucceeded()
     {
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.LOG_SETTING_BIND_SUCCESS));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.LOG_SETTING_BIND_SUCCESS));
     }
 
     public void BindFailed(string msg)
@@ -185,18 +185,18 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
         m_loginParam = m_guestLoginParam;
 
         //显示设置界面用户绑定账号功能
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.LOG_SETTING_BIND_USER));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.LOG_SETTING_BIND_USER));
     }
     public void BindFailedBinded(string msg)
     {
         m_loginParam = m_guestLoginParam;
 
         //显示设置界面用户绑定账号功能
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.LOG_SETTING_BIND_USER));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.LOG_SETTING_BIND_USER));
     }
     public void BindFailedHaveData(string msg)
     {
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.LOG_SETTING_BIND_SUCCESS));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.LOG_SETTING_BIND_SUCCESS));
     }
 
 
@@ -205,13 +205,13 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
     {
         m_loginParam = m_guestLoginParam;
 
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.LOG_SETTING_BIND_SUCCESS));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.LOG_SETTING_BIND_SUCCESS));
     }
 
     //解除绑定成功
     public void UnBindUserSucceeded()
     {
-        GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.LOG_SETTING_BIND_SUCCESS));
+        GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.LOG_SETTING_BIND_SUCCESS));
     }
     #endregion
 
@@ -247,7 +247,7 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
         // A success result raises the already-bound message through the bind-failed event.
         if (res.ResBindAccount.Result == (uint)RESULT.SUCCESS)
         {
-            GameSystem.EventMgr.TriggerEvent(new GameEvent((uint)ELoginEvent.SDK_BIND_FAILED, "该账号已被绑定，可直接登录或者使用其它账号进行绑定"));
+            GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_BIND_FAILED, "该账号已被绑定，可直接登录或者使用其它账号进行绑定"));
         }
         return true;
     }

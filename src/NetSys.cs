@@ -10,7 +10,7 @@ public class NetSys : GameSystem
     /// The m_main connection.
     /// </summary>
     private NetConnectionBase m_mainConnection = null;
-    private NetConnectionBase[] m_netConnectionMap = new NetConnectionBase[(int)ENetConnectType.ConnectTypeMax];
+    private NetConnectionBase[] m_netConnectionMap = new NetConnectionBase[(int)ENetConnectType.ConnectTypeEnd];
 
     private bool m_bWifiNotify = false;  // 当前是否已经通知过Wifi状态
     private bool m_bWifi = false;        // 当前Wifi状态
@@ -223,7 +223,7 @@ public class NetSys : GameSystem
         base.SysFinalize();
         if (m_netConnectionMap != null)
         {
-            for (int i = (int)ENetConnectType.ConnectTypeStart; i < (int)ENetConnectType.ConnectTypeMax; ++i)
+            for (int i = (int)ENetConnectType.ConnectTypeStart; i < (int)ENetConnectType.ConnectTypeEnd; ++i)
             {
                 if (m_netConnectionMap[i] != null)
                 {
@@ -271,7 +271,7 @@ public class NetSys : GameSystem
         {
             return;
         }
-        for (int i = (int)ENetConnectType.ConnectTypeStart; i < (int)ENetConnectType.ConnectTypeMax; ++i)
+        for (int i = (int)ENetConnectType.ConnectTypeStart; i < (int)ENetConnectType.ConnectTypeEnd; ++i)
         {
             if (m_netConnectionMap[i] != null)
             {

@@ -1,4 +1,3 @@
-using DaldanexData;
 using DaldanexDataLoader;
 using System.Collections;
 using System.Collections.Generic;

@@ -46,9 +46,8 @@ public class SignSys : GameSystem
         var sign = Singleton<GamePlayer>.Instance.Obj.Sign.UpdateSignRecord();
         if (sign != null)
         {
-            Debugger.Log("[Sign] 签到奖励 {0}，数量：{1}", sign.REWARD, sign.REWARD_COUNT);
-            // The reward uses REWARD_COUNT as it is; multiple is not applied.
-            Singleton<GamePlayer>.Instance.Obj.UpdateItem(sign.REWARD, sign.REWARD_COUNT);
+            Debugger.Log("[Sign] 签到奖励 {0}，数量：{1}", sign.REWARD, sign.REWARD_COUNT * multiple);
+            Singleton<GamePlayer>.Instance.Obj.UpdateItem(sign.REWARD, sign.REWARD_COUNT * multiple);
         }
         //保存并更新签到界面
         Singleton<GameSaver>.Instance.Save();

@@ -206,6 +206,11 @@ public class TimeManager : GameSystem
 
     public override void SysUpdate()
     {
+        // Game time follows the frames while playing.
+        if (m_isPlaying)
+        {
+            m_frameTimeData.SysUpdate(Time.deltaTime);
+        }
     }
 
     public void DPFrameSync(uint friendCurFrame, uint friendFrameRate)

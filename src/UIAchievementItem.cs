@@ -62,7 +62,7 @@ public class UIAchievementItem : DaldanexScrollGridItem
 
         m_adBtn.gameObject.SetActive(m_objAchievement.State != AchievementState.Received);
         m_finished.gameObject.SetActive(m_objAchievement.State == AchievementState.Received);
-        if (m_objAchievement.State == AchievementState.Unfinished)
+        if (m_objAchievement.State == AchievementState.NotFinish)
         {
             m_adBtn.m_button.image.color = new Color32(128, 128, 128, 255);
             m_adBtn.m_button.interactable = false;            

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DaldanexData;
 
 /// <summary>
 /// 礼包广告按钮控制器

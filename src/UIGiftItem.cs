@@ -1,5 +1,4 @@
 using UnityEngine;
-using DaldanexData;
 
 public class UIGiftItem : MonoBehaviour
 {

@@ -19,9 +19,9 @@ public class UISign : UIBase
     {
         return new SysEventData[]
         {
-             new SysEventData(EEventType.Sign_Show, Show),
-             new SysEventData(EEventType.Sign_Hide, Hide),
-             new SysEventData(EEventType.Sign_Update, OnEventSignUpdate),
+             new SysEventData((int)EEventType.Sign_Show, Show),
+             new SysEventData((int)EEventType.Sign_Hide, Hide),
+             new SysEventData((int)EEventType.Sign_Update, OnEventSignUpdate),
         };
     }
 
@@ -61,7 +61,7 @@ public class UISign : UIBase
     {
         m_receiveBtn.m_button.onClick.AddListener(() =>
         {
-            GameSystem.EventMgr.TriggerEvent(new GameEvent(EEventType.Sign_Receive));
+            GameSystem.EventMgr.TriggerEvent(new GameEvent((int)EEventType.Sign_Receive));
         });
     }
 

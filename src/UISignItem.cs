@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DaldanexUI.Scroll;
 
 /// <summary>
 /// One cell of the sign-in calendar. It holds the table row it was filled with.
