@@ -1,7 +1,7 @@
 // Stand-in for the TGSDK ad network SDK (Together.TGSDK): an ad network is not rebuilt. After
-// Initialize, PreloadAd makes an ad ready for every scene; ShowAd plays the ready ad to its end and
-// closes it with the award, then preloads the next one. Failures come through the same callbacks
-// the SDK uses (PreloadAdFailedCallback, AdShowFailedCallback).
+// Initialize, PreloadAd makes an ad ready for every scene; ShowAd plays the ready ad and closes it,
+// with the award when the viewer watched it to the end, then preloads the next one. Failures come
+// through the callbacks the SDK uses (PreloadAdFailedCallback, AdShowFailedCallback).
 using System;
 
 namespace Together
@@ -14,6 +14,9 @@ namespace Together
         public static Action<string> PreloadAdFailedCallback;
         public static Action<string, string, string> AdShowFailedCallback;
         public static Action<string, string, bool> AdCloseCallback;
+
+        /// <summary>Whether the viewer watches an ad to its end (a test may make them skip).</summary>
+        public static bool ViewerWatchesToEnd = true;
 
         static bool s_debugModel;
         static string s_appId;
@@ -52,7 +55,7 @@ namespace Together
                 return;
             }
             s_adReady = false;
-            AdCloseCallback?.Invoke(sceneId, "stand-in ad", true);
+            AdCloseCallback?.Invoke(sceneId, "stand-in ad", ViewerWatchesToEnd);
             PreloadAd();
         }
     }

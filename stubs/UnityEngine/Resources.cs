@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -35,10 +36,12 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        /// <summary>A placeholder clip is silent and has no length.</summary>
+        internal float m_length;
+
+        /// <summary>Seconds; a placeholder clip is silent but keeps the length its file gives.</summary>
         public float length
         {
-            get { return 0f; }
+            get { return m_length; }
         }
     }
 
@@ -128,12 +131,27 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A canonical PCM .wav: data bytes over bytes per second; 0 for other files.</summary>
+        static float WavLength(string file)
+        {
+            byte[] head = new byte[44];
+            using (FileStream stream = File.OpenRead(file))
+            {
+                if (stream.Read(head, 0, head.Length) < head.Length || Encoding.ASCII.GetString(head, 0, 4) != "RIFF")
+                    return 0f;
+            }
+            uint byteRate = BitConverter.ToUInt32(head, 28);
+            return byteRate == 0 ? 0f : BitConverter.ToUInt32(head, 40) / (float)byteRate;
+        }
+
         static Object Create(Type type, string file)
         {
             if (type == typeof(TextAsset))
                 return new TextAsset(File.ReadAllText(file));
             if (type == typeof(GameObject))
                 return new GameObject(Path.GetFileNameWithoutExtension(file), true);
+            if (type == typeof(AudioClip))
+                return new AudioClip() { m_length = WavLength(file) };
             return (Object)Activator.CreateInstance(type);
         }
     }
