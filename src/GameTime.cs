@@ -23,6 +23,8 @@ public class GameTime : GameSystem
     protected override SysEventData[] GetEventMap()
     {
         return new SysEventData[] {
+            new SysEventData(CSProtoExtension.GetProtocolID(typeof(CSResHello)), OnNetResponse_Hello),
+            new SysEventData(CSProtoExtension.GetProtocolID(typeof(CSResAccountLogin)), OnNetResponse_AccountLogin),
         };
     }
 

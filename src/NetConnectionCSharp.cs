@@ -623,9 +623,10 @@ public class NetConnectionCSharp : NetConnectionBase
 
         }
 
-        m_tcpClient.BeginConnect(ip, m_port, CallBackMethod, this);
-
+        // Set first: a refused connect can call back before BeginConnect returns.
         NetState = ENetStateType.Connecting;
+
+        m_tcpClient.BeginConnect(ip, m_port, CallBackMethod, this);
     }
 
 
@@ -754,7 +755,15 @@ public class NetConnectionCSharp : NetConnectionBase
             }
         }
 
-        client.EndConnect(asyncresult);
+        try
+        {
+            client.EndConnect(asyncresult);
+        }
+        catch (SocketException)
+        {
+            // A refused connect is already ConnectServerError above; left unhandled in this
+            // callback it would end the process.
+        }
     }
 
     /// <summary>
