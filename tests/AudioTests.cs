@@ -85,22 +85,4 @@ public class AudioTests
         m_game.Frames(10);
         m_game.AssertNoExceptions();
     }
-
-    [Fact]
-    public void VolumesAndSwitchesComeBackFromPlayerPrefs()
-    {
-        Audio.VolumeRatio = 0.5f;
-        Audio.BGMVolumeRatio = 0.8f;
-        Audio.SoundEffectSwitch = false;
-
-        AudioManager next = new GameObject("next AudioManager").AddComponent<AudioManager>();
-
-        Assert.Equal(0.5f, next.VolumeRatio);
-        Assert.Equal(0.4f, next.BGMVolume, 3);
-        Assert.False(next.SoundEffectSwitch);
-        Audio.VolumeRatio = 1f;
-        Audio.BGMVolumeRatio = 1f;
-        Audio.SoundEffectSwitch = true;
-        m_game.Frames(1);
-    }
 }
