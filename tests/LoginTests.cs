@@ -359,7 +359,7 @@ public class LoginTests : IDisposable
         UIServerListTab[] tabs = Ui.Items<UIServerListTab>(m_ui.ServerList.m_zoneTab.m_grid);
         Assert.Equal(new[] { "一区", "二区" }, Array.ConvertAll(tabs, t => t.m_zoneName.Text));
         DaldanexGrid grid = m_ui.ServerList.m_serverListContent.m_serverItems.m_grid;
-        Assert.Equal(new[] { "垃圾分类1服", "垃圾分类2服" }, Array.ConvertAll(Ui.Items<UIServerListItem>(grid), s => s.m_valueText.Text));
+        Assert.Equal(new[] { "1服", "2服" }, Array.ConvertAll(Ui.Items<UIServerListItem>(grid), s => s.m_valueText.Text));
 
         tabs[1].m_button.onClick.Invoke();
         m_game.Frames(1);
@@ -368,10 +368,10 @@ public class LoginTests : IDisposable
         servers[0].m_button.m_button.onClick.Invoke();
         m_game.Frames(1);
         Assert.False(LoginScreens.Shown(m_ui.ServerList));
-        Assert.Equal("垃圾分类3服", m_ui.Login.m_serverSelectBtn.m_buttonText.Text);
+        Assert.Equal("3服", m_ui.Login.m_serverSelectBtn.m_buttonText.Text);
 
         m_ui.Enter();
-        Assert.Equal("垃圾分类3服", m_ui.Login.m_serverSelectBtn.m_buttonText.Text);
+        Assert.Equal("3服", m_ui.Login.m_serverSelectBtn.m_buttonText.Text);
         m_game.AssertNoExceptions();
     }
 
