@@ -43,25 +43,11 @@ namespace UnityEngine
             return m_gameObject.GetComponent(type);
         }
 
-        public T[] GetComponents<T>()
-        {
-            return m_gameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return m_gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return m_gameObject.GetComponentsInChildren<T>(includeInactive);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            return m_gameObject.GetComponentInParent<T>();
-        }
     }
 
     /// <summary>The hierarchy node of a GameObject; enumerating it gives its children.</summary>
@@ -100,19 +86,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return Children[index];
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_parent == null ? 0 : m_parent.Children.IndexOf(this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (m_parent == null)
-                return;
-            m_parent.Children.Remove(this);
-            m_parent.Children.Add(this);
         }
 
         /// <summary>A direct child by name, or a path of names separated by '/'.</summary>
@@ -212,14 +185,6 @@ namespace UnityEngine
             else
                 EngineLoop.AddCoroutine(co);
             return co;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine == null)
-                return;
-            routine.m_done = true;
-            Coroutines.Remove(routine);
         }
 
         public void StopAllCoroutines()

@@ -127,23 +127,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> result = new List<T>();
-            foreach (Component c in m_components)
-            {
-                if (!c.m_destroyed && c is T t)
-                    result.Add(t);
-            }
-            return result.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
         /// <summary>This object and its descendants, depth first; inactive ones only when asked.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -163,17 +146,6 @@ namespace UnityEngine
             }
             foreach (Transform child in go.m_transform.Children)
                 Collect(child.m_gameObject, includeInactive, result);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                T found = t.m_gameObject.GetComponent<T>();
-                if (found != null)
-                    return found;
-            }
-            return default(T);
         }
 
         /// <summary>The first active object with this name.</summary>

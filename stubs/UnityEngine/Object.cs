@@ -80,13 +80,6 @@ namespace UnityEngine
             EngineLoop.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-                return;
-            EngineLoop.DestroyNow(obj);
-        }
-
         /// <summary>Keeps the object's root across Single scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
@@ -119,22 +112,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> result = new List<T>();
-            foreach (GameObject go in EngineLoop.LiveObjects())
-            {
-                if (!go.activeInHierarchy)
-                    continue;
-                foreach (Component c in go.m_components)
-                {
-                    if (!c.m_destroyed && c is T t)
-                        result.Add(t);
-                }
-            }
-            return result.ToArray();
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Clone(original, null);
@@ -145,9 +122,5 @@ namespace UnityEngine
             return (T)Cloner.Clone(original, parent);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null);
-        }
     }
 }

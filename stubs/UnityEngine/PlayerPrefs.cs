@@ -11,7 +11,6 @@ namespace UnityEngine
         {
             public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
         static Store s_store;
@@ -68,21 +67,9 @@ namespace UnityEngine
             Save();
         }
 
-        public static string GetString(string key, string defaultValue = "")
-        {
-            string value;
-            return Current.Strings.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Current.Strings[key] = value;
-            Save();
-        }
-
         public static bool HasKey(string key)
         {
-            return Current.Ints.ContainsKey(key) || Current.Floats.ContainsKey(key) || Current.Strings.ContainsKey(key);
+            return Current.Ints.ContainsKey(key) || Current.Floats.ContainsKey(key);
         }
     }
 }

@@ -25,10 +25,6 @@ namespace UnityEngine.SceneManagement
             get { return m_name; }
         }
 
-        public bool IsValid()
-        {
-            return m_name != null;
-        }
     }
 
     public static class SceneManager

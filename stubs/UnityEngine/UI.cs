@@ -54,16 +54,10 @@ namespace UnityEngine.UI
             set { m_Interactable = value; }
         }
 
-        /// <summary>The target graphic; as in the editor, it defaults to the Graphic on the same object.</summary>
-        public Graphic targetGraphic
-        {
-            get { return m_TargetGraphic ?? (m_TargetGraphic = GetComponent<Graphic>()); }
-            set { m_TargetGraphic = value; }
-        }
-
+        /// <summary>The target graphic as an Image; as in the editor, it defaults to the Image on the same object.</summary>
         public Image image
         {
-            get { return targetGraphic as Image; }
+            get { return (m_TargetGraphic ?? (m_TargetGraphic = GetComponent<Graphic>())) as Image; }
             set { m_TargetGraphic = value; }
         }
     }
@@ -128,18 +122,6 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged
         {
             get { return m_OnValueChanged; }
-        }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; }
         }
 
         /// <summary>Clamped to the range; a changed value raises onValueChanged.</summary>
