@@ -51,15 +51,10 @@ public class GameFixture : IDisposable
         Boot();
     }
 
-    /// <summary>What the player example does: the boot object with SetupGame and GameRoot.</summary>
+    /// <summary>The player example's boot, then the frames that take the game to MainHome.</summary>
     void Boot()
     {
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
-        GameObject app = new GameObject(SetupGame.m_gameObjName);
-        app.AddComponent<SetupGame>();
-        app.AddComponent<GameRoot>();
+        Player.Boot();
         Frames(4);
     }
 

@@ -334,7 +334,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || typeof(UnityEventBase).IsAssignableFrom(f.FieldType))
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(UnityEventBase).IsAssignableFrom(f.FieldType))
                         continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false))
                         continue;

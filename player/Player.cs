@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
 
-public static class Program
+public static class Player
 {
     const float FrameTime = 1f / 60f;
 
@@ -19,13 +19,7 @@ public static class Program
             running = false;
         };
 
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
-
-        GameObject app = new GameObject(SetupGame.m_gameObjName);
-        app.AddComponent<SetupGame>();
-        app.AddComponent<GameRoot>();
+        Boot();
 
         Stopwatch clock = Stopwatch.StartNew();
         long frames = 0;
@@ -38,5 +32,17 @@ public static class Program
                 Thread.Sleep(wait);
         }
         Console.WriteLine("Stopped after " + frames + " frames.");
+    }
+
+    /// <summary>The main camera and the boot object with SetupGame and GameRoot.</summary>
+    public static void Boot()
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+
+        GameObject app = new GameObject(SetupGame.m_gameObjName);
+        app.AddComponent<SetupGame>();
+        app.AddComponent<GameRoot>();
     }
 }
