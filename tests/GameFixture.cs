@@ -70,14 +70,17 @@ public class GameFixture : IDisposable
             EngineLoop.Tick(FrameTime);
     }
 
-    /// <summary>Ticks frames until the condition holds, failing after maxFrames.</summary>
+    /// <summary>
+    /// Ticks frames until the condition holds, failing after maxFrames. Between frames it waits a
+    /// little real time, for the network threads (600 frames wait at least 3 s).
+    /// </summary>
     public void FramesUntil(Func<bool> condition, int maxFrames = 600)
     {
         for (int i = 0; i < maxFrames && !condition(); i++)
         {
             EngineLoop.Tick(FrameTime);
             if (!condition())
-                System.Threading.Thread.Sleep(1);
+                System.Threading.Thread.Sleep(5);
         }
         Assert.True(condition(), "condition not met within " + maxFrames + " frames");
     }
