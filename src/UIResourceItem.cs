@@ -72,5 +72,7 @@ public class UIResourceItem : UIBase
     }
     public void UpdateResource()
     {
+        ObjItem item = Singleton<GamePlayer>.Instance.Obj.FindItem(m_itemID);
+        m_count.Text = (item == null ? 0 : item.Count).ToString();
     }
 }

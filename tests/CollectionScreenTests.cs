@@ -17,6 +17,7 @@ public class CollectionScreenTests
     UIBag m_bag;
     UIShop m_shop;
     UIAchievement m_achievement;
+    UISystemTitlebar m_achievementTitlebar;
 
     public CollectionScreenTests(GameFixture fixture)
     {
@@ -73,6 +74,7 @@ public class CollectionScreenTests
     {
         m_achievement = Ui.Screen<UIAchievement>("UIAchievement");
         Transform panel = Ui.Panel(m_achievement);
+        m_achievementTitlebar = Ui.Titlebar(panel, EGameStateType.Achievement);
         UIAchievementItem item = Ui.Template<UIAchievementItem>(panel);
         item.m_rewardIcon = Ui.Icon(item.transform);
         item.m_adBtn = Ui.Button(item.transform, "Claim");
@@ -156,15 +158,32 @@ public class CollectionScreenTests
         m_fixture.AssertNoExceptions();
     }
 
-    [Fact]
-    public void TitlebarShowsSystemTitleAndType9ResourcesAndReturnsHome()
+    static string[] Counts(UISystemTitlebar bar)
     {
+        return System.Array.ConvertAll(Ui.Items<UIResourceItem>(bar.m_resourceParent), r => r.m_count.Text);
+    }
+
+    [Fact]
+    public void TitlebarShowsSystemTitleAndThePlayersType9ResourcesAndReturnsHome()
+    {
+        ObjPlayer player = Singleton<GamePlayer>.Instance.Obj;
+        List<ObjItem> items = player.Bag.Items;
+        player.Bag.Items = new List<ObjItem> { new ObjItem(1, 1234, 9) };
         Enter(EGameStateType.Shop);
         UISystemTitlebar bar = m_shop.m_titlebar;
         Assert.Equal("商店", bar.m_titleLabel.Text);
         UIResourceItem[] resources = Ui.Items<UIResourceItem>(bar.m_resourceParent);
         Assert.Equal(new[] { "icon_gold", "icon_diamond" }, System.Array.ConvertAll(resources, r => SpriteName(r.m_icon)));
-        bar.m_returnBtn.m_button.onClick.Invoke();
+        Assert.Equal(new[] { "1234", "0" }, Counts(bar));
+
+        player.UpdateItem(2, 56);
+        Enter(EGameStateType.Bag);
+        Assert.Equal("图鉴", m_bag.m_titlebar.m_titleLabel.Text);
+        Assert.Equal(new[] { "1234", "56" }, Counts(m_bag.m_titlebar));
+        Enter(EGameStateType.Achievement);
+        Assert.Equal("成就", m_achievementTitlebar.m_titleLabel.Text);
+        player.Bag.Items = items;
+        m_achievementTitlebar.m_returnBtn.m_button.onClick.Invoke();
         m_fixture.Frames(4);
         Assert.Equal("MainHome", SceneManager.GetActiveScene().name);
         m_fixture.AssertNoExceptions();
