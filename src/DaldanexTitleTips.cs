@@ -1,10 +1,13 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// A tip line: its text, shown and hidden by switching its own object.
+/// A tip line: its text, shown and hidden by switching its own object. A shown tip hides itself
+/// after SHOW_TIME seconds, as a toast does.
 /// </summary>
 public class DaldanexTitleTips : MonoBehaviour
 {
+    const float SHOW_TIME = 2f;
     public DaldanexText m_tipsLabel;
 
     public string Tips
@@ -22,6 +25,15 @@ public class DaldanexTitleTips : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
+        // A new Show starts the time again.
+        StopAllCoroutines();
+        StartCoroutine(HideLater());
+    }
+
+    IEnumerator HideLater()
+    {
+        yield return new WaitForSeconds(SHOW_TIME);
+        Hide();
     }
 
     public void Hide()

@@ -11,7 +11,25 @@ public class MainHomeSys : GameSystem
     private UIMainHome m_uiMainHome;
     protected override SysEventData[] GetEventMap()
     {
-        return new SysEventData[0] { };
+        return new SysEventData[]
+        {
+            new SysEventData(EventIDSys.GiftAD_ShowGift, OnEventShowGift),
+        };
+    }
+    private bool OnEventShowGift(IEvent evt)
+    {
+        UnitySingleton<Advertising>.Instance.ShowAD(AdScene.Gifts, OnGiftAdFinished, "礼包");
+        return false;
+    }
+    private void OnGiftAdFinished(bool adFinished)
+    {
+        // Only an ad watched to its end starts the next cooldown; a skipped or failed one changes nothing.
+        if (adFinished)
+        {
+            Singleton<GamePlayer>.Instance.Obj.UpdateWatchGiftAdTime();
+            Singleton<GameSaver>.Instance.Save();
+            EventMgr.TriggerEvent(new GameEvent(EventIDSys.GiftAD_GiftHide));
+        }
     }
     private void LoadScene()
     {

@@ -63,6 +63,17 @@ public class UISign : UIBase
         {
             GameSystem.EventMgr.TriggerEvent(new GameEvent((int)EEventType.Sign_Receive));
         });
+        // The double reward is given only for a rewarded ad watched to its end.
+        m_AdBtn.m_button.onClick.AddListener(() =>
+        {
+            UnitySingleton<Advertising>.Instance.ShowAD(AdScene.Gifts, adFinished =>
+            {
+                if (adFinished)
+                {
+                    GameSystem.EventMgr.TriggerEvent(new GameEvent((int)EEventType.Sign_Double));
+                }
+            }, "签到双倍");
+        });
     }
 
     /// <summary>

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
+using BayatGames.SaveGameFree;
+using BayatGames.SaveGameFree.Serializers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -96,18 +98,24 @@ public class HomeScreenTests
     }
 
     [Fact]
-    public void ToastEventShowsItsText()
+    public void ToastEventShowsItsTextAndHidesAfterTwoSecondsFromTheLastShow()
     {
         EnterHome();
         Assert.False(m_toast.gameObject.activeSelf);
         GameSystem.EventMgr.TriggerEvent(new GameEvent(EventIDSys.Idel_ToastTips, "背包已满"));
         Assert.True(m_toast.gameObject.activeSelf);
         Assert.Equal("背包已满", m_toast.Tips);
+        m_fixture.Frames(90);
+        GameSystem.EventMgr.TriggerEvent(new GameEvent(EventIDSys.Idel_ToastTips, "背包已满"));
+        m_fixture.Frames(90);
+        Assert.True(m_toast.gameObject.activeSelf);
+        m_fixture.Frames(60);
+        Assert.False(m_toast.gameObject.activeSelf);
         m_fixture.AssertNoExceptions();
     }
 
     [Fact]
-    public void GiftButtonCountsDownFromLastAdTimeAndRestartsOnGiftHide()
+    public void GiftButtonCountsDownFromLastAdTimeAndTheReadyButtonPlaysTheAdAndRestarts()
     {
         ObjPlayer player = Singleton<GamePlayer>.Instance.Obj;
         player.LastGiftAdTime = Singleton<Formula>.Instance.CurrentTimeStamp();
@@ -126,6 +134,14 @@ public class HomeScreenTests
         m_fixture.FramesUntil(() => m_gift.m_leftTimeText.Text == "礼包", 120);
         Assert.True(m_gift.m_hasNew.gameObject.activeSelf);
         Assert.Equal(2, SpritesSeen(m_gift.m_giftBtnAnim).Count);
+
+        m_gift.m_button.m_button.onClick.Invoke();
+        int now = Singleton<Formula>.Instance.CurrentTimeStamp();
+        ObjPlayer saved = SaveGame.Load<ObjPlayer>(ObjBase.g_identifier, null, new SaveGameXmlSerializer());
+        Assert.InRange(saved.LastGiftAdTime, now - 1, now);
+        m_fixture.Frames(1);
+        Assert.Matches("^(30:00|29:5[89])$", m_gift.m_leftTimeText.Text);
+        Assert.False(m_gift.m_hasNew.gameObject.activeSelf);
         player.LastGiftAdTime = 0;
         m_fixture.AssertNoExceptions();
     }

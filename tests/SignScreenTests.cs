@@ -13,6 +13,7 @@ public class SignScreenTests
 {
     readonly GameFixture m_fixture;
     UISign m_sign;
+    UISystemTitlebar m_titlebar;
 
     public SignScreenTests(GameFixture fixture)
     {
@@ -24,6 +25,7 @@ public class SignScreenTests
     {
         m_sign = Ui.Screen<UISign>("UISign");
         Transform panel = Ui.Panel(m_sign);
+        m_titlebar = Ui.Titlebar(panel, EGameStateType.Sign);
         UISignItem cell = Ui.Template<UISignItem>(panel);
         cell.m_day = Ui.Text(cell.transform, "Day");
         cell.m_icon = Ui.Icon(cell.transform);
@@ -56,6 +58,7 @@ public class SignScreenTests
     {
         EnterSignUnsigned();
         UISignItem[] cells = Ui.Items<UISignItem>(m_sign.m_signItemGrid.m_grid);
+        Assert.Equal("签到", m_titlebar.m_titleLabel.Text);
         Assert.Equal(7, cells.Length);
         Assert.Equal("第1天", cells[0].m_day.Text);
         Assert.Equal("icon_gold", cells[0].m_icon.m_icon.m_image.sprite.name);
@@ -80,11 +83,23 @@ public class SignScreenTests
     }
 
     [Fact]
-    public void DoubleEventGivesTwiceTheCountAndBackEventReturnsHome()
+    public void AdButtonGivesTwiceTheCountOnlyForAWatchedAdAndBackEventReturnsHome()
     {
         EnterSignUnsigned();
         int before = GoldCount(Singleton<GamePlayer>.Instance.Obj);
-        GameSystem.EventMgr.TriggerEvent(new GameEvent(EventIDSys.SignClick_SignDouble));
+        Together.TGSDK.ViewerWatchesToEnd = false;
+        try
+        {
+            m_sign.m_AdBtn.m_button.onClick.Invoke();
+        }
+        finally
+        {
+            Together.TGSDK.ViewerWatchesToEnd = true;
+        }
+        Assert.Equal(before, GoldCount(Singleton<GamePlayer>.Instance.Obj));
+        Assert.True(m_sign.m_btnGrid.gameObject.activeSelf);
+
+        m_sign.m_AdBtn.m_button.onClick.Invoke();
         Assert.Equal(before + 200, GoldCount(Singleton<GamePlayer>.Instance.Obj));
         Assert.False(m_sign.m_btnGrid.gameObject.activeSelf);
 
