@@ -39,21 +39,22 @@ public class Advertising : UnitySingleton<Advertising>
     bool OnAdFailed(IEvent evt)
     {
         Debugger.Log("[tomo] Ad Failed!!!");
-        if (m_onAdFinished != null)
-            m_onAdFinished(false);
-
-        // Cleared after use so a later ad event cannot call the same callback again.
+        Action<bool> onAdFinished = m_onAdFinished;
+        // Cleared before the call, so a later ad event cannot call the same callback again and a
+        // follow-up ad that the callback shows keeps its own.
         m_onAdFinished = null;
+        if (onAdFinished != null)
+            onAdFinished(false);
         return false;
     }
 
     bool OnAdFinished(IEvent evt)
     {
         Debugger.Log("[tomo] Ad Finished!!!");
-        if(m_onAdFinished != null)
-            m_onAdFinished(true);
-
+        Action<bool> onAdFinished = m_onAdFinished;
         m_onAdFinished = null;
+        if (onAdFinished != null)
+            onAdFinished(true);
         return false;
     }
 

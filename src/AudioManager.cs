@@ -139,13 +139,11 @@ public class AudioManager : UnitySingleton<AudioManager>
         set
         {
             m_BGMFolderPath = value.Trim();
-            // On an empty string LastIndexOf gives -1 and Length-2 is also -2, so neither match;
-            // for a single char "x", -1 != -1? No: Length-1 is 0, so no match either.
-            if (m_BGMFolderPath.LastIndexOf("\\\\") == m_BGMFolderPath.Length - 2)
+            if (m_BGMFolderPath.EndsWith("\\\\"))
             {
                 m_BGMFolderPath = m_BGMFolderPath.Remove(m_BGMFolderPath.LastIndexOf("\\\\")).Trim();
             }
-            if (m_BGMFolderPath.LastIndexOf("\\") == m_BGMFolderPath.Length - 1)
+            if (m_BGMFolderPath.EndsWith("\\"))
             {
                 m_BGMFolderPath = m_BGMFolderPath.Remove(m_BGMFolderPath.LastIndexOf("\\")).Trim();
             }
@@ -165,11 +163,11 @@ public class AudioManager : UnitySingleton<AudioManager>
         set
         {
             m_SoundEffectPath = value.Trim();
-            if (m_SoundEffectPath.LastIndexOf("\\\\") == m_SoundEffectPath.Length - 2)
+            if (m_SoundEffectPath.EndsWith("\\\\"))
             {
                 m_SoundEffectPath = m_SoundEffectPath.Remove(m_SoundEffectPath.LastIndexOf("\\\\")).Trim();
             }
-            if (m_SoundEffectPath.LastIndexOf("\\") == m_SoundEffectPath.Length - 1)
+            if (m_SoundEffectPath.EndsWith("\\"))
             {
                 m_SoundEffectPath = m_SoundEffectPath.Remove(m_SoundEffectPath.LastIndexOf("\\")).Trim();
             }

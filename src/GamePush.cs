@@ -30,7 +30,7 @@ public class GamePush : UnitySingleton<GamePush>
         {
             // Each request passes a sequence number taken from callbackId, so its result in the
             // operate-result callbacks can be matched to the call.
-            JPush.JPushBinding.SetAlias(++callbackId, aliasName);
+            JPush.JPushBinding.SetAlias(callbackId++, aliasName);
         }
         catch (Exception e)
         {

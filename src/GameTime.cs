@@ -103,14 +103,14 @@ public class GameTime : GameSystem
     public static string TimeLeft(TimeSpan deltaTime)
     {
         string timer = "";
-        // Shows only the largest unit, e.g. 1 day 5 hours shows as 1 day; exactly 1 hour shows the
-        // under-one-hour text.
+        // Shows only the largest unit, e.g. 1 day 5 hours shows as 1 day; exactly 1 hour shows as
+        // 1 hour.
         if (deltaTime.TotalDays >= 1)
         {
             var days = Mathf.FloorToInt((float)deltaTime.TotalDays);
             timer = days.ToString() + "天";
         }
-        else if (deltaTime.TotalHours > 1)
+        else if (deltaTime.TotalHours >= 1)
         {
             var hours = Mathf.FloorToInt((float)deltaTime.TotalHours);
             timer = hours.ToString() + "小时";

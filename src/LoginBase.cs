@@ -244,8 +244,8 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
     {
         CSMsgResBody res = (evt.GetParam1() as CSMsgResponse).Body;
         Debugger.Log("bind account res {0}", res.ResBindAccount.Result);
-        // A success result raises the already-bound message through the bind-failed event.
-        if (res.ResBindAccount.Result == (uint)RESULT.SUCCESS)
+        // A failed result raises the already-bound message through the bind-failed event.
+        if (res.ResBindAccount.Result != (uint)RESULT.SUCCESS)
         {
             GameSystem.EventMgr.TriggerEvent(new GameEvent((int)ELoginEvent.SDK_BIND_FAILED, "该账号已被绑定，可直接登录或者使用其它账号进行绑定"));
         }

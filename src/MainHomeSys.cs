@@ -47,9 +47,9 @@ public class MainHomeSys : GameSystem
             // The UI is looked up once per MainHome load and cached for the check below.
             m_uiMainHome = UnityEngine.Object.FindObjectOfType<UIMainHome>();
         }
-        // Checked outside the name test, so any later scene load while this system is active
-        // raises the show event again if the cached UI still exists.
-        if (m_uiMainHome)
+        // Only the MainHome scene's own load raises the show event; another scene loaded while this
+        // system is active does not.
+        if (scene.name == m_uiMainHomePath && m_uiMainHome)
         {
             EventMgr.TriggerEvent(new GameEvent(EventIDSys.MainHome_ShowMainHomeUI));
         }

@@ -126,9 +126,9 @@ public class WSConnectionCSharp: NetConnectionBase
                     Debugger.Log("head len {0} body len {1} all len {2}", headBuf.Length, bodyLen, totalBuf.Length);
                     m_webSocket.Send(totalBuf);
                 }
-                catch
+                catch (Exception e)
                 {
-                    Debug.LogError("eee");
+                    Debugger.LogError("WSConnectionCSharp:UpdateSendMsg: " + e.Message);
                 }
             }
 
@@ -356,8 +356,6 @@ public class WSConnectionCSharp: NetConnectionBase
     }
     void ServerConnecting()
     {
-        m_ip = "192.168.31.131";
-        m_port = 7211;
         m_webSocket = new WebSocket(new Uri(string.Format("ws://{0}:{1}", m_ip, m_port)), CallBackMethod);
         GameObject.FindObjectOfType<SetupGame>().StartWebSocket(m_webSocket);
         NetState = ENetStateType.Connecting;
@@ -694,8 +692,8 @@ public class NetConnectionCSharp : NetConnectionBase
         if (m_tcpClient.Connected)
         {
             m_tcpClient.GetStream().Close();
-            m_tcpClient.Close();
         }
+        m_tcpClient.Close();
         m_tcpClient = null;
 
         if (clearCallback)
@@ -712,6 +710,11 @@ public class NetConnectionCSharp : NetConnectionBase
     {
         NetConnectionCSharp netsys = asyncresult.AsyncState as NetConnectionCSharp;
         TcpClient client = netsys.m_tcpClient;
+        if (client == null)
+        {
+            // The link was closed before this callback came.
+            return;
+        }
         if (client.Client == null || client.Connected == false)
         {
             netsys.NetState = ENetStateType.ConnectServerError;
@@ -759,10 +762,10 @@ public class NetConnectionCSharp : NetConnectionBase
         {
             client.EndConnect(asyncresult);
         }
-        catch (SocketException)
+        catch (Exception)
         {
-            // A refused connect is already ConnectServerError above; left unhandled in this
-            // callback it would end the process.
+            // A refused or closed connect is already ConnectServerError above; left unhandled in
+            // this callback it would end the process.
         }
     }
 
@@ -876,14 +879,16 @@ public class NetConnectionCSharp : NetConnectionBase
                     Debugger.LogError("CNetSys:scan packet body error:" + e.StackTrace + "");
 
                     Debugger.LogError("CNetSys:scan packet body error:" + (e.InnerException != null ? e.InnerException.Message : "") + "");
-
-                    return;
                 }
 
-                CSMsgResponse _mCsMsgResponse = new CSMsgResponse();
-                _mCsMsgResponse.Head = head;
-                _mCsMsgResponse.Body = body;
-                m_NetConnection.EnqueueRespondMsg(_mCsMsgResponse);
+                // A body that cannot be read is dropped below like any other packet.
+                if (body != null)
+                {
+                    CSMsgResponse _mCsMsgResponse = new CSMsgResponse();
+                    _mCsMsgResponse.Head = head;
+                    _mCsMsgResponse.Body = body;
+                    m_NetConnection.EnqueueRespondMsg(_mCsMsgResponse);
+                }
 
                 Int32 totalLen = headLen + bodyLen;
 
@@ -947,7 +952,6 @@ public class NetConnectionCSharp : NetConnectionBase
                 }
                 if (mCsMsgRequest != null)
                 {
-                    mCsMsgRequest.Head.MsgSeq = m_connectCSharp.MsgSeq;
                     MemoryStream stream = new MemoryStream();
                     ProtoBuf.Serializer.Serialize(stream, mCsMsgRequest.Body);
                     Int64 length = stream.Length;

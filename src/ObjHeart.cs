@@ -58,9 +58,10 @@ public class ObjHeart
         else 
         {
             int curTimeStamp = Formula.Instance.CurrentTimeStamp();
-            // The tick start moves forward by the time the added hearts represent. For example, 2
-            // hearts at 300s each move it by 600s, which keeps any leftover partial progress.
-            FirstSpendTime = FirstSpendTime +  (addHeart * m_addHeartCD);
+            // A refill moves the tick start forward by the time the added hearts represent. For
+            // example, 2 hearts at 300s each move it by 600s, which keeps any leftover partial
+            // progress. A gift leaves the running tick as it is.
+            FirstSpendTime = FirstSpendTime +  (isAsGift ? 0 : addHeart * m_addHeartCD);
             int cd = m_addHeartCD +FirstSpendTime - curTimeStamp;
             Debugger.LogDebug("[mira] 增加{0}体力 剩余体力{1}  距离下次恢复体力还剩{2}秒", addHeart, m_heart, cd);
         }

@@ -26,13 +26,13 @@ public class ObjLuckyDraw
     }
 
     /// <summary>
-    /// Draws are only refilled lazily here, once the count is used up and the local date has
-    /// changed since the last draw.
+    /// Draws are only refilled lazily here, once some are used and the local date has changed
+    /// since the last draw.
     /// </summary>
     public bool CheckCanDraw()
     {
         var canDraw = LuckyDrawCount > 0;
-        if (!canDraw)
+        if (LuckyDrawCount < DAILY_COUNT)
         {
             int curTimeStamp = Formula.Instance.CurrentTimeStamp();
             int lastTimeStamp = LastLuckyDrawTime;
@@ -50,7 +50,7 @@ public class ObjLuckyDraw
             //是同一天
             if (isToday)
             {
-                return false;
+                return canDraw;
             }
             else 
             {

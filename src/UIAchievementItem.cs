@@ -70,7 +70,7 @@ public class UIAchievementItem : DaldanexScrollGridItem
         else if (m_objAchievement.State == AchievementState.Finished)
         {
             m_adBtn.m_button.image.color = Color.white;
-            m_adBtn.m_button.interactable = false;            
+            m_adBtn.m_button.interactable = true;            
         }
     }
 

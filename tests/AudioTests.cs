@@ -36,6 +36,15 @@ public class AudioTests
         Audio.PlayBGM("music_battle");
         Assert.True(Audio.BGMAudio.mute);
         Audio.BGMSwitch = true;
+
+        // The folders may be empty (the clip name is then the path) or one character long.
+        Audio.BGMFolderPath = "";
+        Audio.SoundEffectPath = "x";
+        Assert.Equal("", Audio.BGMFolderPath);
+        Assert.Equal("x", Audio.SoundEffectPath);
+        Audio.BGMFolderPath = "Audios\\";
+        Audio.SoundEffectPath = "Audios";
+        Assert.Equal("Audios", Audio.BGMFolderPath);
         m_game.SwitchTo(EGameStateType.MainHome);
         m_game.AssertNoExceptions();
     }

@@ -209,6 +209,9 @@ public class CollectionScreenTests
         Assert.Equal("icon_hint", SpriteName(rows[2].m_rewardIcon.m_icon));
         Assert.Equal(new[] { true, true, true, true, false }, System.Array.ConvertAll(rows, r => r.m_adBtn.gameObject.activeSelf));
         Assert.True(rows[4].m_finished.gameObject.activeSelf);
+        // A finished row can be claimed; an unfinished one cannot.
+        Assert.True(rows[2].m_adBtn.m_button.interactable);
+        Assert.False(rows[0].m_adBtn.m_button.interactable);
 
         player.Achievements[0].CurValue = 3;
         rows[2].m_adBtn.m_button.onClick.Invoke();

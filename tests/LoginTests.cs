@@ -289,7 +289,21 @@ public class LoginTests : IDisposable
         Click(m_ui.Choices.m_wechatBtn);
         m_game.Frames(2);
         Assert.Equal(guest, m_ui.AccountText);
+
+        // The server's bind reply: a success shows no tip, a failure the already-bound one.
+        BindReply(0);
+        Assert.False(m_ui.Bind.m_tips.gameObject.activeSelf);
+        BindReply(1);
+        Assert.True(m_ui.Bind.m_tips.gameObject.activeSelf);
+        Assert.StartsWith("该账号已被绑定", m_ui.Bind.m_tips.Tips);
         m_game.AssertNoExceptions();
+    }
+
+    static void BindReply(uint result)
+    {
+        csproto.CSMsgResBody body = new csproto.CSMsgResBody() { ResBindAccount = new csproto.CSResBindAccount() { Result = result } };
+        int id = csproto.CSProtoExtension.GetProtocolID(typeof(csproto.CSResBindAccount));
+        GameSystem.EventMgr.TriggerEvent(new NetEvent(id, new CSMsgResponse() { Body = body }));
     }
 
     [Fact]

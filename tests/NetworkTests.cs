@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -139,6 +140,14 @@ public class NetworkTests : IDisposable
                 m_game.FramesUntil(() => GameSystem.NetSys.IsConnected());
                 TimeSpan offset = GameTime.Now - DateTime.Now;
                 NetworkStream stream = peer.GetStream();
+
+                // A request sent with its own sequence goes out with that sequence.
+                GameSystem.NetSys.SendMsg(new CSMsgReqBody(), 1, 77);
+                m_game.Frames(2);
+                byte[] head = new byte[12];
+                peer.ReceiveTimeout = 5000;
+                stream.ReadExactly(head, 0, head.Length);
+                Assert.Equal(77u, BitConverter.ToUInt32(head, 8));
                 int helloId = CSProtoExtension.GetProtocolID(typeof(CSResHello));
                 byte[] frame = GameServerHost.Frame(Hello(DateTimeOffset.UtcNow.AddDays(5)), helloId, 1);
 
@@ -158,6 +167,22 @@ public class NetworkTests : IDisposable
                 Buffer.BlockCopy(ahead, 0, both, 0, ahead.Length);
                 Buffer.BlockCopy(now, 0, both, ahead.Length, now.Length);
                 stream.Write(both, 0, both.Length);
+                m_game.FramesUntil(() => NearlyAt(DateTime.Now));
+
+                // A reply whose body cannot be read (field 1 of wire type 7) is dropped, and the
+                // reply after it is still read.
+                byte[] bad = { 0x0F };
+                NetThread.Cipher(ref bad, "This is a key");
+                MemoryStream badFrame = new MemoryStream();
+                BinaryWriter writer = new BinaryWriter(badFrame);
+                writer.Write((uint)bad.Length);
+                writer.Write(helloId);
+                writer.Write(4u);
+                writer.Write(bad);
+                writer.Write(GameServerHost.Frame(Hello(DateTimeOffset.UtcNow.AddDays(7)), helloId, 5));
+                stream.Write(badFrame.ToArray());
+                m_game.FramesUntil(() => NearlyAt(DateTime.Now.AddDays(7)));
+                stream.Write(GameServerHost.Frame(Hello(DateTimeOffset.UtcNow), helloId, 6));
                 m_game.FramesUntil(() => NearlyAt(DateTime.Now));
             }
         }

@@ -174,6 +174,13 @@ public class ProgressTests
         Assert.Equal(10, heart.GetHearts());
         Assert.Equal(0, heart.FirstSpendTime);
         Assert.True(heart.CheckHeartEnough(10));
+
+        // Hearts given as a gift below full leave the running tick as it is.
+        Player.SpendHeart(3);
+        tickStart = heart.FirstSpendTime;
+        heart.AddHeart(2, true);
+        Assert.Equal(9, heart.GetHearts());
+        Assert.Equal(tickStart, heart.FirstSpendTime);
         m_game.AssertNoExceptions();
     }
 
@@ -193,6 +200,12 @@ public class ProgressTests
         Assert.Equal(0, draw.LuckyDrawCount);
 
         // The last draw a day back: the count is refilled.
+        draw.LastLuckyDrawTime -= 24 * 60 * 60;
+        Assert.True(draw.CheckCanDraw());
+        Assert.Equal(daily, draw.LuckyDrawCount);
+
+        // Some draws used on a day before: the count is refilled as well.
+        draw.UpdateLuckyDraw();
         draw.LastLuckyDrawTime -= 24 * 60 * 60;
         Assert.True(draw.CheckCanDraw());
         Assert.Equal(daily, draw.LuckyDrawCount);

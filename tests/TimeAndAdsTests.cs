@@ -89,7 +89,8 @@ public class TimeAndAdsTests
     {
         Assert.Equal("2天", GameTime.TimeLeft(2 * 86400 + 5 * 3600));
         Assert.Equal("5小时", GameTime.TimeLeft(5 * 3600 + 59));
-        Assert.Equal("小于1小时", GameTime.TimeLeft(3600));
+        Assert.Equal("1小时", GameTime.TimeLeft(3600));
+        Assert.Equal("小于1小时", GameTime.TimeLeft(3599));
         Assert.Equal("1天02:03:04", GameTime.TimeLeft2(new TimeSpan(1, 2, 3, 4)));
         Assert.Equal("00:05:06", GameTime.TimeLeft2(new TimeSpan(0, 0, 5, 6)));
     }
