@@ -60,7 +60,7 @@ public class FrameTimeData
 
     //用于双击竞技场, 为了同步双方的时间
     private uint m_friendSyncFrame;
-    private uint m_friendSyncFrameRate = 60;
+    private uint m_friendSyncFrameRate = SyncConst.StandardFrameRate;
     private float m_friendSyncSysTime;
     private uint m_friendCurFrame;
 
@@ -77,7 +77,7 @@ public class FrameTimeData
     for (int i = 0; i < m_frameSpeeds.Length; ++i)
     {
       // 60 means normal speed; ChangeTimeSpeed stores speed as 60 times the multiplier.
-      m_frameSpeeds[i] = 60;
+      m_frameSpeeds[i] = TimeManager.NormalFrameSpeed;
     }
   }
 
@@ -94,7 +94,7 @@ public class FrameTimeData
     public void DPFrameSyncReEnter(uint friendCurFrame, uint friendFrameRate)
     {
         // Frame numbers here are at 60 per second, e.g. frame 120 maps to 2.0 s.
-        float time = friendCurFrame * (1.0f / 60);
+        float time = friendCurFrame * SyncConst.FrameTimeValue;
         for(int i =0; i < (int)ETimerType.MAX; ++i)
         {
             m_timerUpdateDatas[i].SetCurTime(time);
@@ -181,7 +181,7 @@ public class FrameTimeData
 
     int frame30 = 0;
     // The 30 fps frame count follows from logic time, e.g. 1.0 s gives 30.
-    int testFrame30 = (int)(m_logicTime * 60 / 2.0f);
+    int testFrame30 = (int)(m_logicTime * SyncConst.StandardFrameRate / 2.0f);
     if (m_30FrameCnt < testFrame30)
     {
         frame30 = testFrame30 - m_30FrameCnt;
@@ -195,16 +195,16 @@ public class FrameTimeData
 
     for (int i = 0; i < (int)ETimerType.MAX; ++i)
     {
-        TimerUpdateData trace = m_timerUpdateDatas[i];
-        trace.m60FrameData.UpdateFrameUpdateData(frame60, m_frameSpeeds[i], 1, time60);
-        trace.m30FrameData.UpdateFrameUpdateData(frame30, m_frameSpeeds[i], 2, time30);
+        TimerUpdateData timerData = m_timerUpdateDatas[i];
+        timerData.m60FrameData.UpdateFrameUpdateData(frame60, m_frameSpeeds[i], 1, time60);
+        timerData.m30FrameData.UpdateFrameUpdateData(frame30, m_frameSpeeds[i], 2, time30);
 
         // Scales real logic delta by each timer's speed, e.g. speed 30 halves it.
-        trace.mTimeData.m_deltaTime = timeDelta * m_frameSpeeds[i] / 60f;
-        trace.mTimeData.m_curTime += trace.mTimeData.m_deltaTime;
+        timerData.mTimeData.m_deltaTime = timeDelta * m_frameSpeeds[i] / TimeManager.NormalFrameSpeed;
+        timerData.mTimeData.m_curTime += timerData.mTimeData.m_deltaTime;
 
         //时间戳转帧
-        trace.mTimeData.m_curFrame = (int)(trace.mTimeData.m_curTime / SyncConst.FrameTimeValue);
+        timerData.mTimeData.m_curFrame = (int)(timerData.mTimeData.m_curTime / SyncConst.FrameTimeValue);
     }
     
     m_60FrameCnt += frame60;
@@ -246,7 +246,7 @@ public class FrameTimeData
   public void ChangeTimeSpeed(ETimerType timerType, float speed)
   {
         // Stored as an int, so multipliers finer than 1/60 are truncated.
-        m_frameSpeeds[(int)timerType] = (int)(60 * speed);
+        m_frameSpeeds[(int)timerType] = (int)(TimeManager.NormalFrameSpeed * speed);
     }
 
   /// <summary>

@@ -58,7 +58,7 @@ public class GameDataManager : UnitySingleton<GameDataManager>
         m_account.SetAge(age);
         int level = 0;
         m_account.SetLevel(level);
-        TalkingData.Gender gender = 0;
+        TalkingData.Gender gender = TalkingData.Gender.UNKNOW;
         m_account.SetGender(gender);
         string _serverName = serverName;
         // An empty server name is reported as "Single".
@@ -79,9 +79,9 @@ public class GameDataManager : UnitySingleton<GameDataManager>
     {
         // The order id is the account id, the timestamp and a number from 0 to 99, joined by
         // hyphens, for example "dev1-<stamp>-42".
-        string orderID = Utility.Instance.GetTimeStamp();
+        string timeStamp = Utility.Instance.GetTimeStamp();
         //如果发生订单ID重复，则在后面加上一个随机数
-        string outTradeNo = string.Format("{0}-{1}-{2}", m_accountID, orderID, new System.Random().Next(0, 100));
+        string outTradeNo = string.Format("{0}-{1}-{2}", m_accountID, timeStamp, new System.Random().Next(0, 100));
         Debugger.Log("[TalkingData] 充值请求!! 订单号:{0} 购买内容:{1} 支付金额:{2} 金额类型:{3} 充值数量:{4} 支付渠道:{5}",outTradeNo, iapId, currencyAmount, currencyType, virtualCurrencyAmount, paymentType);
         TDGAVirtualCurrency.OnChargeRequest(outTradeNo, iapId, currencyAmount, currencyType, virtualCurrencyAmount, paymentType);
 

@@ -292,9 +292,9 @@ public class LoginBase : Singleton<LoginBase>, ILoginSDKInterface
         Debugger.Log("ConnectCallBack {0}", status);
         //连接成功 - 登录服务器
         var reqMsg = new CSMsgReqBody();
-        var reqType = (int)reqMsg.Construct(typeof(CSReqAccountLogin));
+        var reqType = reqMsg.Construct(typeof(CSReqAccountLogin));
 
-        reqMsg.AccLogin.ProtocolVersion = 10000;
+        reqMsg.AccLogin.ProtocolVersion = Consts.CS_PROTO_VERSION;
         reqMsg.AccLogin.ClientVersion = "1.0.1";
         reqMsg.AccLogin.U8Name = m_loginParam.UserName;
         reqMsg.AccLogin.U8ID = m_loginParam.U8ID;

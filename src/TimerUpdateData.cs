@@ -85,7 +85,7 @@ public class FrameUpdateData
 			// 1 add 2 per step. m_curFrame is derived from that counter.
 			info.m_curLgcFrame += frameSpeed * frameDelta;      //当前逻辑帧帧数 = 当前逻辑帧帧数 + 帧速度 * 帧差
             info.m_curFrame = info.m_curLgcFrame / LogicSystem.LogicFrame;	//当前逻辑帧帧数 = 当前逻辑帧帧数 / 逻辑帧频，whichi 60;
-			info.m_deltaTime = frameSpeed * frameDelta * LogicSystem.LogicFrameDelta / 60.0f;	//两帧时差 = 帧速度 * 帧差 * 逻辑帧频时差（1’0f / 60） / 基准帧速
+			info.m_deltaTime = frameSpeed * frameDelta * LogicSystem.LogicFrameDelta / TimeManager.NormalFrameSpeed;	//两帧时差 = 帧速度 * 帧差 * 逻辑帧频时差（1’0f / 60） / 基准帧速
             info.m_curTime += info.m_deltaTime; //当前时间 =　当前时间 + 两帧时差
 
             m_frameInfos[i] = info;     //保存时间数据
