@@ -15,7 +15,7 @@ public class AchievementSys : GameSystem
     {
         SysEventData[] result = 
         {
-            new SysEventData((int)EGameEvent.AchievementReceive, OnEventAchievementReceive),
+            new SysEventData(EGameEvent.AchievementReceive, OnEventAchievementReceive),
         };
         return result;
     }

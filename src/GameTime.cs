@@ -72,10 +72,10 @@ public class GameTime : GameSystem
         {
             daysLeft = ((int)targetDay - (int)Now.DayOfWeek + 7);
         }
-        var days = Now.AddDays((float)daysLeft);
+        var nowOnTargetDay = Now.AddDays(daysLeft);
         var timeLeftSpan = (targetTime - Now.TimeOfDay);
         // Adds whole days then the time-of-day gap to reach the target moment.
-        DateTime dateTarget = new DateTime((days + timeLeftSpan).Ticks);
+        DateTime dateTarget = new DateTime((nowOnTargetDay + timeLeftSpan).Ticks);
         TimeSpan deltaTime = dateTarget - Now;
 
         return TimeLeft(deltaTime);

@@ -13,8 +13,8 @@ public class UIAchievement : UIBase
     {
         SysEventData[] result =
         {
-            new SysEventData((int)EGameEvent.ShowAchievement, Show),
-            new SysEventData((int)EGameEvent.AchievementUpdate, OnEventAchievementUpdate),
+            new SysEventData(EGameEvent.ShowAchievement, Show),
+            new SysEventData(EGameEvent.AchievementUpdate, OnEventAchievementUpdate),
         };
         return result;
     }
@@ -47,9 +47,9 @@ public class UIAchievement : UIBase
     
     private void UpdateAchievements()
     {
-        var tempList = new List<ACHIEVEMENT_DATA>();
-        tempList.AddRange(DICT_ACHIEVEMENT.Para.Values);
-        m_scrollGrid.CreateChildren<UIAchievementItem>(tempList);
+        var achievements = new List<ACHIEVEMENT_DATA>();
+        achievements.AddRange(DICT_ACHIEVEMENT.Para.Values);
+        m_scrollGrid.CreateChildren<UIAchievementItem>(achievements);
     }
     
     private bool OnEventAchievementUpdate(IEvent evt)

@@ -13,8 +13,8 @@ public class UIBag : UIBase
     {
         SysEventData[] result = 
         {
-            new SysEventData((int)EGameEvent.ShowBag, Show),
-            new SysEventData((int)EGameEvent.HideBag, Hide),
+            new SysEventData(EGameEvent.ShowBag, Show),
+            new SysEventData(EGameEvent.HideBag, Hide),
         };
         return result;
     }

@@ -41,7 +41,7 @@ public class UILoginBind : UIBase
 
         // Facebook binding is hidden on the OPPO Android channel; WeChat is always offered.
         m_facebookBtn.gameObject.SetActive(!(
-            ((int)Singleton<GameLogin>.Instance.ChannelName == (int)CHANNEL_NAME.CHANNEL_NAME_ANDROID_OPPO)));
+            (Singleton<GameLogin>.Instance.ChannelName == CHANNEL_NAME.CHANNEL_NAME_ANDROID_OPPO)));
         this.m_wechatBtn.gameObject.SetActive(true);
     }
 

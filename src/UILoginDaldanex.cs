@@ -40,7 +40,7 @@ public class UILoginDaldanex : UIBase
     {
         // Same channel rule as the bind screen: no Facebook on OPPO Android.
         m_facebookBtn.gameObject.SetActive(!(
-            ((int)Singleton<GameLogin>.Instance.ChannelName == (int)CHANNEL_NAME.CHANNEL_NAME_ANDROID_OPPO)));
+            (Singleton<GameLogin>.Instance.ChannelName == CHANNEL_NAME.CHANNEL_NAME_ANDROID_OPPO)));
         this.m_wechatBtn.gameObject.SetActive(true);
 
         // For any channel UI mode other than Show, the object is switched off right after Show
