@@ -367,9 +367,9 @@ public class AudioManager : UnitySingleton<AudioManager>
     {
         if (ac != null && SoundEffectSwitch)
         {
-            GameObject audioClip = new GameObject(ac.name);
-            audioClip.transform.SetParent(AudioSourceGo.transform);
-            AudioSource audioSource = audioClip.AddComponent<AudioSource>();
+            GameObject soundEffectGo = new GameObject(ac.name);
+            soundEffectGo.transform.SetParent(AudioSourceGo.transform);
+            AudioSource audioSource = soundEffectGo.AddComponent<AudioSource>();
             audioSource.PlayOneShot(ac, SoundEffectVolume);
             StartCoroutine(Coroutine_DestorySoundEffect(audioSource));
         }
@@ -432,8 +432,8 @@ public class AudioManager : UnitySingleton<AudioManager>
     {
         if (ac != null && SoundEffectSwitch)
         {
-            GameObject audioClip = new GameObject(ac.name);
-            AudioSource audioSource = audioClip.AddComponent<AudioSource>();
+            GameObject soundEffectGo = new GameObject(ac.name);
+            AudioSource audioSource = soundEffectGo.AddComponent<AudioSource>();
             audioSource.clip = ac;
             audioSource.volume = SoundEffectVolume;
             audioSource.loop = false;

@@ -116,7 +116,7 @@ public class GamePlayer : Singleton<GamePlayer>
         {
             ObjBossLevelRecord oblr = null;
 
-            ObjBossLevelRecord nextOblr = null;
+            ObjBossLevelRecord requiredOblr = null;
 
             if (AllGreenEnergy >= bld.REQUIRE_ENERGY)
             {
@@ -130,8 +130,8 @@ public class GamePlayer : Singleton<GamePlayer>
                     }
                     else
                     {
-                        nextOblr = Obj.BossLevels.FindBossLevelRecord(bld.REQUIRE);
-                        if (nextOblr != null && nextOblr.LevelState == LevelState.Paseed)
+                        requiredOblr = Obj.BossLevels.FindBossLevelRecord(bld.REQUIRE);
+                        if (requiredOblr != null && requiredOblr.LevelState == LevelState.Paseed)
                         {
                             Obj.BossLevels.BossLevelUnlock(bld.ID);
                         }

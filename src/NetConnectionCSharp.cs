@@ -29,12 +29,12 @@ public class CSMsgHead
         byte[] CmdIDBytes = BitConverter.GetBytes(CmdID);
         byte[] MsgSeqBytes = BitConverter.GetBytes(MsgSeq);
 
-        byte[] temp = new byte[PkgLengthBytes.Length + CmdIDBytes.Length + MsgSeqBytes.Length];
-        Buffer.BlockCopy(PkgLengthBytes, 0, temp, 0, PkgLengthBytes.Length);
-        Buffer.BlockCopy(CmdIDBytes, 0, temp, PkgLengthBytes.Length, CmdIDBytes.Length);
-        Buffer.BlockCopy(MsgSeqBytes, 0, temp, PkgLengthBytes.Length + CmdIDBytes.Length, MsgSeqBytes.Length);
+        byte[] headBytes = new byte[PkgLengthBytes.Length + CmdIDBytes.Length + MsgSeqBytes.Length];
+        Buffer.BlockCopy(PkgLengthBytes, 0, headBytes, 0, PkgLengthBytes.Length);
+        Buffer.BlockCopy(CmdIDBytes, 0, headBytes, PkgLengthBytes.Length, CmdIDBytes.Length);
+        Buffer.BlockCopy(MsgSeqBytes, 0, headBytes, PkgLengthBytes.Length + CmdIDBytes.Length, MsgSeqBytes.Length);
 
-        return temp;
+        return headBytes;
     }
 }
 public class CSMsgRequest

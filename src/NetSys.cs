@@ -160,10 +160,10 @@ public class NetSys : GameSystem
         }
         else
         {
-            NetConnectionBase temp = Singleton<NetConnectionFactory>.Instance.CreateConnection();
-            temp.NetType = eType;
-            temp.ConnectServer(ip, port, connectCallback);
-            m_netConnectionMap[(int)eType] = temp;
+            NetConnectionBase connection = Singleton<NetConnectionFactory>.Instance.CreateConnection();
+            connection.NetType = eType;
+            connection.ConnectServer(ip, port, connectCallback);
+            m_netConnectionMap[(int)eType] = connection;
         }            
         Debugger.Log("ConnectServer {0}:{1}:{2}", ip, port, eType);
     }

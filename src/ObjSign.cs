@@ -60,9 +60,9 @@ public class ObjSign : ObjBase
             var disTimeSpan = CurTime - lastSignTime;
             // True when the local date has moved past the last sign-in. With no records, the base
             // date of 1970 always passes.
-            bool isToday = disTimeSpan.Days > 0;
+            bool isNewDay = disTimeSpan.Days > 0;
 
-            return isToday;
+            return isNewDay;
         }
     }
 

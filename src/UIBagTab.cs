@@ -19,10 +19,10 @@ public class UIBagTab : DaldanexTabItem
 
     public override void FillData(System.Collections.IList datas, int index)
     {
-        var dataTemp = (GARBAGE_TYPE_DATA) datas[index];
-        m_garbageType = (GarbageType) dataTemp.ID;
-        m_tabIcon.CreateSprite(dataTemp.TRASH_ATLAS, dataTemp.TRASH_ICON);
-        m_selectHighLight.CreateSprite(dataTemp.TRASH_ATLAS, dataTemp.TRASH_LIGHT);
+        var garbageTypeData = (GARBAGE_TYPE_DATA) datas[index];
+        m_garbageType = (GarbageType) garbageTypeData.ID;
+        m_tabIcon.CreateSprite(garbageTypeData.TRASH_ATLAS, garbageTypeData.TRASH_ICON);
+        m_selectHighLight.CreateSprite(garbageTypeData.TRASH_ATLAS, garbageTypeData.TRASH_LIGHT);
         ShowHasNew();
     }
 

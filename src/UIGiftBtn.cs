@@ -114,27 +114,27 @@ public class UIGiftBtn : MonoBehaviour
     {
         // Minutes and seconds, each padded to two digits: 125 gives "02:05". Minutes over 99 are
         // shown with three digits.
-        var first = leftTime / 60;
-        var last = leftTime % 60;
-        string firstStr = first.ToString();
-        string lastStr = last.ToString();
-        if (firstStr.Length < 2)
+        var minutes = leftTime / 60;
+        var seconds = leftTime % 60;
+        string minutesStr = minutes.ToString();
+        string secondsStr = seconds.ToString();
+        if (minutesStr.Length < 2)
         {
-            firstStr = firstStr.Insert(0, "0");
+            minutesStr = minutesStr.Insert(0, "0");
         }
-        if (lastStr.Length < 2)
+        if (secondsStr.Length < 2)
         {
-            lastStr = lastStr.Insert(0, "0");
+            secondsStr = secondsStr.Insert(0, "0");
         }
-        m_leftTimeText.Text = string.Format("{0}:{1}", firstStr, lastStr);
+        m_leftTimeText.Text = string.Format("{0}:{1}", minutesStr, secondsStr);
     }
     private void SetNextAdTime()
     {
         // The cooldown is counted from the saved time of the last gift ad, so it carries over
         // restarts.
-        int currentTime = Singleton<GamePlayer>.Instance.Obj.LastGiftAdTime;
+        int lastGiftAdTime = Singleton<GamePlayer>.Instance.Obj.LastGiftAdTime;
 
-        m_nextAdTime = currentTime + GIFT_AD_CD_TIME;
+        m_nextAdTime = lastGiftAdTime + GIFT_AD_CD_TIME;
         // For example, last ad at 1000 and now 1500 gives 1000 + 1800 - 1500 = 1300 seconds left.
         m_remainTime = m_nextAdTime - Singleton<Formula>.Instance.CurrentTimeStamp();
         // A cooldown that is already over becomes 0, and the next Update sets the ready state.

@@ -88,8 +88,8 @@ public class UILogin : UIBase
         {
             param = "请登录";
         }
-        var account = this.m_logoutAccountBtn.GetComponent<DaldanexButton>();
-        account.m_buttonText.Text = param;
+        var accountBtn = this.m_logoutAccountBtn.GetComponent<DaldanexButton>();
+        accountBtn.m_buttonText.Text = param;
         return true;
     }
 }

@@ -9,19 +9,19 @@ public class UIShopContent : MonoBehaviour
     {
         // The lookup is rebuilt on every show; without Clear, Add would throw on a duplicate key.
         m_shopDataDict.Clear();
-        foreach (var item in DICT_SHOP_TYPE.Para)
+        foreach (var shopType in DICT_SHOP_TYPE.Para)
         {
             var list = new List<SHOP_DATA>();
-            foreach (var item2 in DICT_SHOP.Para)
+            foreach (var shop in DICT_SHOP.Para)
             {
                 // Every shop type gets a list, even an empty one, so a tab with no items shows
                 // nothing instead of failing the lookup.
-                if (item2.Value.TYPE.Equals(item.Key))
+                if (shop.Value.TYPE.Equals(shopType.Key))
                 {
-                    list.Add(item2.Value);
+                    list.Add(shop.Value);
                 }
             }
-            m_shopDataDict.Add(item.Key, list);
+            m_shopDataDict.Add(shopType.Key, list);
         }
     }
     public void SwitchTab(int index)
@@ -31,11 +31,11 @@ public class UIShopContent : MonoBehaviour
             // Index 0 shows items from every type.
             case 0:
                 var list = new List<SHOP_DATA>();
-                foreach (var item in m_shopDataDict.Values)
+                foreach (var typeList in m_shopDataDict.Values)
                 {
-                    foreach (var item2 in item)
+                    foreach (var shopData in typeList)
                     {
-                        list.Add(item2);
+                        list.Add(shopData);
                     }
                 }
                 m_shopScrollGrid.CreateChildren<UIShopItem>(list);
